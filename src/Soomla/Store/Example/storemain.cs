@@ -1,0 +1,106 @@
+using UnityEngine;
+using Soomla.Store;
+using UnityEngine.Analytics;
+
+namespace Soomla.Store.Example
+{
+    /// <summary>
+    /// Initializes the game's store economy, reads and changes the coin balance
+    /// and starts the purchase of coin packs.
+    /// </summary>
+    public class storemain : MonoBehaviour {
+        private Vector3 scale;
+        public GameManager controller;
+        private int coins;
+        public storemain() { }
+
+        /// <summary>
+        /// Shared across scenes; the first instance to wake keeps it, and later copies remove
+        /// themselves in Awake.
+        /// </summary>
+        static storemain instance = null;
+
+        void Awake() {
+            if (instance == null) {
+                instance = this;
+                DontDestroyOnLoad(gameObject);
+            } else
+                Destroy (this);
+        }
+
+
+
+
+        private void Start() {
+
+            // Subscribe before Initialize so the initialized event is not missed if it fires
+            // during initialization.
+            StoreEvents.OnSoomlaStoreInitialized += onSoomlaStoreInitialized;
+            SoomlaStore.Initialize (new TelberaAssets ());
+            // Refreshes the coin display through the controller, which must be assigned in the
+            // inspector or this line throws.
+            controller.updateCoins();
+        }
+
+        /** Event Handlers **/
+        public void onSoomlaStoreInitialized () {
+        }
+
+        public int updateCoins() {
+            // Caches the balance in the field as well as returning it.
+            coins = StoreInventory.GetItemBalance("currency_coins");
+            return coins;
+        }
+
+        public void addCoin(int coinsToAdd) {
+            StoreInventory.GiveItem ("currency_coins", coinsToAdd);
+        }
+
+        public void removeCoin(int coinsToRemove) {
+            StoreInventory.TakeItem ("currency_coins", coinsToRemove);
+        }
+        // Update is called once per frame
+        void Update()
+        {
+        }
+
+        public void BuyTen() {
+            try {
+                // If BuyItem throws, the catch skips the analytics call, so a failed purchase is
+                // not reported.
+                StoreInventory.BuyItem("10_coins");
+                // The reported price and currency are fixed here and are not read from the store.
+                Analytics.Transaction("10_coins",0.99m,"USD",null,null);
+
+            }
+            catch (System.Exception e)
+            {
+                Debug.Log("SOOMLA/UNITY" + e.Message);//shows error in the console
+            }
+
+
+        }
+
+        public void BuyFifty() {
+            try {
+                StoreInventory.BuyItem("50_coins");
+                Analytics.Transaction("50_coins",2.99m,"USD",null,null);
+            }
+            catch (System.Exception e)
+            {
+                Debug.Log("SOOMLA/UNITY" + e.Message);//shows error in the console
+            }
+        }
+
+        public void BuyHundred() {
+            try {
+                StoreInventory.BuyItem("100_coins");
+                Analytics.Transaction("100_coins",4.99m,"USD",null,null);
+            }
+            catch (System.Exception e)
+            {
+                Debug.Log("SOOMLA/UNITY" + e.Message);//shows error in the console
+            }
+        }
+    }
+}
