@@ -40,10 +40,11 @@ public class EndMenu : MonoBehaviour
 	{
 		Debug.Log (previousStars);
 		// Keys are the build index followed by a suffix, so level 3 uses "3complete", "3score" and
-		// so on. A missing key reads as 0.
+		// so on. A missing key reads as 0, but a missing deaths key as int.MaxValue, so the first
+		// finish stores its deaths.
 		PlayerPrefs.SetInt (Application.loadedLevel + "complete", 1); 
 		previousScore = PlayerPrefs.GetInt(Application.loadedLevel + "score");
-		previousDeaths = PlayerPrefs.GetInt(Application.loadedLevel + "deaths");
+		previousDeaths = PlayerPrefs.GetInt(Application.loadedLevel + "deaths", int.MaxValue);
 		if(previousScore < score){
 			PlayerPrefs.SetInt(Application.loadedLevel + "score",score);
 		}

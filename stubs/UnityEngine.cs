@@ -199,7 +199,7 @@ namespace UnityEngine
 		const string file = "playerprefs.txt";
 		static Dictionary<string, int> prefs = File.Exists(file) ? File.ReadAllLines(file).Select(l => l.Split('\t')).ToDictionary(p => p[0], p => int.Parse(p[1])) : new Dictionary<string, int>();
 
-		public static int GetInt(string key) { int value; return prefs.TryGetValue(key, out value) ? value : 0; }
+		public static int GetInt(string key, int defaultValue = 0) { int value; return prefs.TryGetValue(key, out value) ? value : defaultValue; }
 		public static void SetInt(string key, int value) { prefs[key] = value; }
 		public static void DeleteAll() { prefs.Clear(); }
 		public static void Save() { File.WriteAllLines(file, prefs.Select(p => p.Key + "\t" + p.Value)); }

@@ -115,8 +115,17 @@ public class JobTests
 		Assert.Equal(new[] { "7", "1" }, new[] { end.starText.text, end.deathText.text });
 		Assert.True(end.levelstar.enabled && end.scorestar.enabled && end.deathstar.enabled);
 		Assert.Equal("MapComplete Map=1 Deaths=1", Analytics.sent.Single());
-		end.finalResult(4, 1);
-		Assert.Equal(7, PlayerPrefs.GetInt("1score"));
+	}
+
+	[Fact]
+	public void BestScoreAndFewestDeathsAreKept()
+	{
+		Open();
+		var end = Get<EndMenu>("endmenu");
+		foreach (var finish in new[] { new[] { 7, 2, 7, 2 }, new[] { 4, 3, 7, 2 }, new[] { 9, 1, 9, 1 } }) {
+			end.finalResult(finish[0], finish[1]);
+			Assert.Equal(new[] { finish[2], finish[3] }, new[] { PlayerPrefs.GetInt("1score"), PlayerPrefs.GetInt("1deaths") });
+		}
 	}
 
 	// Level 2's goals: 5 stars, no deaths.
