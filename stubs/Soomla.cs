@@ -95,9 +95,10 @@ namespace Soomla.Store
 		// An unknown id throws; so does a purchase that the market does not answer paid.
 		public static void BuyItem(string itemId)
 		{
-			if (!SoomlaStore.items.ContainsKey(itemId))
+			VirtualItem item;
+			if (!SoomlaStore.items.TryGetValue(itemId, out item))
 				throw new Exception("no item " + itemId);
-			var pack = (VirtualCurrencyPack)SoomlaStore.items[itemId];
+			var pack = (VirtualCurrencyPack)item;
 			Market.Buy(((PurchaseWithMarket)pack.PurchaseType).ProductId);
 			GiveItem(pack.CurrencyItemId, pack.CurrencyAmount);
 		}

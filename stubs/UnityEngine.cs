@@ -236,22 +236,28 @@ namespace UnityEngine
 		public static void Frame(Action physics = null, params Touch[] touch)
 		{
 			touches = touch;
-			Send("Start");
+			// Start goes to each behaviour once, before its first Update.
+			foreach (var c in Live())
+				if (!c.started) {
+					c.started = true;
+					Call(c, "Start", null);
+				}
 			if (physics != null)
 				physics();
-			Send("Update");
+			foreach (var c in Live())
+				if (c.started)
+					Call(c, "Update", null);
 			Time.time += Time.deltaTime;
 		}
 
-		// Start goes to each behaviour once, before its first Update.
-		static void Send(string message)
+		// The components of this frame's objects, each checked as it is reached, since a message
+		// may destroy or hide the ones after it.
+		static IEnumerable<Component> Live()
 		{
 			foreach (var o in objects.ToArray())
 				foreach (var c in o.components.ToArray())
-					if (c && o.activeSelf && c.started == (message == "Update")) {
-						c.started = true;
-						Call(c, message, null);
-					}
+					if (c && o.activeSelf)
+						yield return c;
 		}
 
 		internal static void Call(Component c, string message, object value)
