@@ -115,6 +115,7 @@ public class EndMenu : MonoBehaviour
 				if(menyend.activeSelf && next.HitTest(touch.position, Camera.main))
 				{
 					ljud.Play(); 
+					Time.timeScale=1;
 					Application.LoadLevel(i+1);
 				}
 

@@ -34,17 +34,25 @@ namespace Soomla.Store
 		public VirtualCurrency(string name, string description, string itemId) : base(name, description, itemId) { }
 	}
 
-	public class VirtualCurrencyPack : VirtualItem
+	public class PurchasableVirtualItem : VirtualItem
+	{
+		public PurchaseType PurchaseType;
+
+		public PurchasableVirtualItem(string name, string description, string itemId, PurchaseType purchaseType) : base(name, description, itemId)
+		{
+			PurchaseType = purchaseType;
+		}
+	}
+
+	public class VirtualCurrencyPack : PurchasableVirtualItem
 	{
 		public int CurrencyAmount;
 		public string CurrencyItemId;
-		public PurchaseType PurchaseType;
 
-		public VirtualCurrencyPack(string name, string description, string itemId, int currencyAmount, string currencyItemId, PurchaseType purchaseType) : base(name, description, itemId)
+		public VirtualCurrencyPack(string name, string description, string itemId, int currencyAmount, string currencyItemId, PurchaseType purchaseType) : base(name, description, itemId, purchaseType)
 		{
 			CurrencyAmount = currencyAmount;
 			CurrencyItemId = currencyItemId;
-			PurchaseType = purchaseType;
 		}
 	}
 
@@ -52,21 +60,26 @@ namespace Soomla.Store
 	public class VirtualCategory { }
 	public class PurchaseType { }
 
-	public class PurchaseWithMarket : PurchaseType
+	public class MarketItem
 	{
 		public string ProductId;
 		public double Price;
+	}
+
+	public class PurchaseWithMarket : PurchaseType
+	{
+		public MarketItem MarketItem;
 
 		public PurchaseWithMarket(string productId, double price)
 		{
-			ProductId = productId;
-			Price = price;
+			MarketItem = new MarketItem { ProductId = productId, Price = price };
 		}
 	}
 
 	public static class StoreEvents
 	{
 		public static Action OnSoomlaStoreInitialized = delegate { };
+		public static Action<PurchasableVirtualItem, string, Dictionary<string, string>> OnMarketPurchase = delegate { };
 	}
 
 	public static class SoomlaStore
@@ -92,15 +105,17 @@ namespace Soomla.Store
 
 		public static void TakeItem(string itemId, int amount) { GiveItem(itemId, -amount); }
 
-		// An unknown id throws; so does a purchase that the market does not answer paid.
+		// An unknown id throws; so does a purchase that the market does not answer paid. A paid one
+		// gives the pack's coins and raises OnMarketPurchase.
 		public static void BuyItem(string itemId)
 		{
 			VirtualItem item;
 			if (!SoomlaStore.items.TryGetValue(itemId, out item))
 				throw new Exception("no item " + itemId);
 			var pack = (VirtualCurrencyPack)item;
-			Market.Buy(((PurchaseWithMarket)pack.PurchaseType).ProductId);
+			Market.Buy(((PurchaseWithMarket)pack.PurchaseType).MarketItem.ProductId);
 			GiveItem(pack.CurrencyItemId, pack.CurrencyAmount);
+			StoreEvents.OnMarketPurchase(pack, "", new Dictionary<string, string>());
 		}
 	}
 

@@ -16,6 +16,7 @@ public class JobTests
 	static void Open(int level = 1)
 	{
 		Engine.Reset();
+		StoreEvents.OnMarketPurchase = delegate { };
 		Program.Open(level);
 	}
 
@@ -147,17 +148,17 @@ public class JobTests
 	}
 
 	[Theory]
-	[InlineData(150, 2, 0)]
-	[InlineData(300, 1, 1)]
-	[InlineData(450, 0, 1)]
-	public void EndMenuButtonsLoadTheirLevel(float x, int level, float timeScale)
+	[InlineData(150, 2)]
+	[InlineData(300, 1)]
+	[InlineData(450, 0)]
+	public void EndMenuButtonsLoadTheirLevelWithTimeAtOne(float x, int level)
 	{
 		Open();
 		var manager = LevelManager.Instance;
 		Program.Meet("end");
 		Tap(x, 225);
 		Assert.Equal(level, Application.loadedLevel);
-		Assert.Equal(timeScale, Time.timeScale);
+		Assert.Equal(1, Time.timeScale);
 		Assert.False(manager);
 	}
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Soomla.Store;
 using UnityEngine.Analytics;
+using System.Collections.Generic;
 
 namespace Soomla.Store.Example
 {
@@ -36,6 +37,7 @@ namespace Soomla.Store.Example
             // Subscribe before Initialize so the initialized event is not missed if it fires
             // during initialization.
             StoreEvents.OnSoomlaStoreInitialized += onSoomlaStoreInitialized;
+            StoreEvents.OnMarketPurchase += onMarketPurchase;
             SoomlaStore.Initialize (new TelberaAssets ());
             // Refreshes the coin display through the controller, which must be assigned in the
             // inspector or this line throws.
@@ -44,6 +46,12 @@ namespace Soomla.Store.Example
 
         /** Event Handlers **/
         public void onSoomlaStoreInitialized () {
+        }
+
+        // BuyItem only starts the purchase; the market confirms a paid one here, so only that is
+        // reported. The currency is fixed here and is not read from the store.
+        public void onMarketPurchase (PurchasableVirtualItem pvi, string payload, Dictionary<string, string> extra) {
+            Analytics.Transaction(pvi.ItemId,(decimal)((PurchaseWithMarket)pvi.PurchaseType).MarketItem.Price,"USD",null,null);
         }
 
         public int updateCoins() {
@@ -66,11 +74,7 @@ namespace Soomla.Store.Example
 
         public void BuyTen() {
             try {
-                // If BuyItem throws, the catch skips the analytics call, so a failed purchase is
-                // not reported.
                 StoreInventory.BuyItem("10_coins");
-                // The reported price and currency are fixed here and are not read from the store.
-                Analytics.Transaction("10_coins",0.99m,"USD",null,null);
 
             }
             catch (System.Exception e)
@@ -84,7 +88,6 @@ namespace Soomla.Store.Example
         public void BuyFifty() {
             try {
                 StoreInventory.BuyItem("50_coins");
-                Analytics.Transaction("50_coins",2.99m,"USD",null,null);
             }
             catch (System.Exception e)
             {
@@ -95,7 +98,6 @@ namespace Soomla.Store.Example
         public void BuyHundred() {
             try {
                 StoreInventory.BuyItem("100_coins");
-                Analytics.Transaction("100_coins",4.99m,"USD",null,null);
             }
             catch (System.Exception e)
             {
