@@ -187,7 +187,7 @@ public class JobTests
 	public void CoinsShowTheStoreBalanceAtStartAndOnceEachTimeCcIsRaised()
 	{
 		Engine.Reset();
-		StoreInventory.GiveItem("currency_coins", 7);
+		StoreInventory.GiveItem(TelberaAssets.COINS_CURRENCY_ITEM_ID, 7);
 		Program.Open(1);
 		var game = Get<GameManager>("hud");
 		Assert.Equal("7", game.cointext.text);

@@ -56,16 +56,16 @@ namespace Soomla.Store.Example
 
         public int updateCoins() {
             // Caches the balance in the field as well as returning it.
-            coins = StoreInventory.GetItemBalance("currency_coins");
+            coins = StoreInventory.GetItemBalance(TelberaAssets.COINS_CURRENCY_ITEM_ID);
             return coins;
         }
 
         public void addCoin(int coinsToAdd) {
-            StoreInventory.GiveItem ("currency_coins", coinsToAdd);
+            StoreInventory.GiveItem (TelberaAssets.COINS_CURRENCY_ITEM_ID, coinsToAdd);
         }
 
         public void removeCoin(int coinsToRemove) {
-            StoreInventory.TakeItem ("currency_coins", coinsToRemove);
+            StoreInventory.TakeItem (TelberaAssets.COINS_CURRENCY_ITEM_ID, coinsToRemove);
         }
         // Update is called once per frame
         void Update()
@@ -74,7 +74,7 @@ namespace Soomla.Store.Example
 
         public void BuyTen() {
             try {
-                StoreInventory.BuyItem("10_coins");
+                StoreInventory.BuyItem(TelberaAssets.TENCOINS_PACK_PRODUCT_ID);
 
             }
             catch (System.Exception e)
@@ -87,7 +87,7 @@ namespace Soomla.Store.Example
 
         public void BuyFifty() {
             try {
-                StoreInventory.BuyItem("50_coins");
+                StoreInventory.BuyItem(TelberaAssets.FIFTYCOINS_PACK_PRODUCT_ID);
             }
             catch (System.Exception e)
             {
@@ -97,7 +97,7 @@ namespace Soomla.Store.Example
 
         public void BuyHundred() {
             try {
-                StoreInventory.BuyItem("100_coins");
+                StoreInventory.BuyItem(TelberaAssets.HUNDREDCOINS_PACK_PRODUCT_ID);
             }
             catch (System.Exception e)
             {
