@@ -2,11 +2,6 @@ using UnityEngine;
 
 public class InstaKill : MonoBehaviour 
 {
-
-	public InstaKill()
-	{
-	}
-	
 	/// <summary>
 	/// Sent each frame while another object stays within a trigger collider
 	/// attached to this object (2D physics only).
@@ -19,6 +14,4 @@ public class InstaKill : MonoBehaviour
 			return;
 			LevelManager.Instance.KillPlayer();
 	}
-	void Start(){}
-	void Update(){}
 }

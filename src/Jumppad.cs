@@ -4,10 +4,6 @@ public class Jumppad : MonoBehaviour {
     public AudioSource jumppad;
 	public float jumpMagnitude = 20f;
 
-    public Jumppad()
-    {
-    }
-
 	/// <summary>
 	/// Plays the sound, then hands jumpMagnitude (default 20) to the controller as its vertical
 	/// force.

@@ -3,10 +3,6 @@ using TheNextFlow.UnityPlugins;
 
 public class LastMapEnd : MonoBehaviour
 {
-    public LastMapEnd()
-    {
-    }
-
     // Use this for initialization
     void Start () {
 	

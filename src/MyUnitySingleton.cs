@@ -6,10 +6,6 @@ using UnityEngine;
 /// </summary>
 public class MyUnitySingleton : MonoBehaviour
 {
-    public MyUnitySingleton()
-    {
-    }
-
 	#region Static Access
 	//Reference the instance of the singleton any time we want to access it
 	private static MyUnitySingleton instance = null;

@@ -16,15 +16,6 @@ public class PathedProjectile : MonoBehaviour, ITakeDamage
 		this._speed = speed;
 	}
 
-	void Awake()
-	{
-    
-	}
-
-	void Start()
-	{
-	}
-
 	void Update()
 	{
 		transform.position = Vector3.MoveTowards(transform.position, _destination.position, Time.deltaTime * _speed);

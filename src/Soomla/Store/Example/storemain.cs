@@ -13,7 +13,6 @@ namespace Soomla.Store.Example
         private Vector3 scale;
         public GameManager controller;
         private int coins;
-        public storemain() { }
 
         /// <summary>
         /// Shared across scenes; the first instance to wake keeps it, and later copies remove
