@@ -53,11 +53,10 @@ public class EndMenu : MonoBehaviour
 		}
 		PlayerPrefs.Save();
 		updateText (score, deaths);
-		string questname = "MapComplete";
 		Dictionary<string, object> parameters = new Dictionary<string, object>();
 		parameters.Add("Map", Application.loadedLevel);
 		parameters.Add("Deaths", deaths);
-		Analytics.CustomEvent(questname, parameters);
+		Analytics.CustomEvent("MapComplete", parameters);
 	}
 
 	public void updateText(int score, int deaths)

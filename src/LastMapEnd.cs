@@ -22,11 +22,7 @@ public class LastMapEnd : MonoBehaviour
     {
 
         // Closing the dialog needs no follow-up, so the callback is empty.
-        System.Action action = () => {
-
-            };
-
-        MobileNativePopups.OpenAlertDialog("Well done!", "You completed the last map! More maps will be added soon, we promise!", "Close", action);
+        MobileNativePopups.OpenAlertDialog("Well done!", "You completed the last map! More maps will be added soon, we promise!", "Close", () => { });
         PlayerPrefs.SetInt("LastMap",1);
     }
 }
