@@ -15,7 +15,7 @@ public class EndMenu : MonoBehaviour
 	public GUIText deathText;
 	public GUIText starText;
 	public AudioSource ljud;
-	int i; 
+	int level; 
 	int previousScore;
 	int previousDeaths;
 	int previousStars;
@@ -28,7 +28,7 @@ public class EndMenu : MonoBehaviour
 	}
 
 	void Start () {
-		i = Application.loadedLevel;
+		level = Application.loadedLevel;
 	}
 	
 	void Update()
@@ -115,7 +115,7 @@ public class EndMenu : MonoBehaviour
 				{
 					ljud.Play(); 
 					Time.timeScale=1;
-					Application.LoadLevel(i+1);
+					Application.LoadLevel(level+1);
 				}
 
 				else if(menyend.activeSelf && reset.HitTest(touch.position, Camera.main))
