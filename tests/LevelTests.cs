@@ -9,9 +9,9 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of ../shared/JOBS.md, through the level as the example builds it, then the rules
-// the jobs rest on. Buttons: play 300 325, next 150 225, reset 300 225, menu 450 225.
-public class JobTests
+// Plays the levels as the example builds them, then checks the rules that play rests on.
+// Buttons: play 300 325, next 150 225, reset 300 225, menu 450 225.
+public class LevelTests
 {
 	static void Open(int level = 1)
 	{
